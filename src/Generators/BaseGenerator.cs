@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using AnvilMG.Managers;
 using AnvilMG.Models;
 using AnvilMG.Sources;
 

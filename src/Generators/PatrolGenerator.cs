@@ -21,7 +21,7 @@ namespace AnvilMG.Generators
         internal PatrolGenerator(bool isAir=false)
             : base()
         {
-            _missionType = isAir? MissionGeneratorType.AirPatrolMission: MissionGeneratorType.GroundPatrolMission;
+            _missionType = isAir? MissionGeneratorType.AirPatrolMission: MissionGeneratorType.PatrolMission;
             _isAir = isAir;
         }
 
@@ -120,11 +120,11 @@ namespace AnvilMG.Generators
             _mission.Triggers.Add(temp3);
 
             // Ends the mission once all three capture flags are set by the objective triggers.
-            var temp = Trigger.GenerateBaseTrigger(_missionDatum, 0);
-            temp.ActivationBy = "ANY";
-            temp.Type = "END1";
-            temp.Condition = "(anvilCapture1 == 1) and (anvilCapture2 == 1) and (anvilCapture3 == 1);";
-            _mission.Triggers.Add(temp);
+            var temp4 = Trigger.GenerateBaseTrigger(_missionDatum, 0);
+            temp4.ActivationBy = "ANY";
+            temp4.Type = "END1";
+            temp4.Condition = "(anvilCapture1 == 1) and (anvilCapture2 == 1) and (anvilCapture3 == 1);";
+            _mission.Triggers.Add(temp4);
             
         }
 

@@ -1,5 +1,4 @@
 using AnvilMG.Properties;
-using AnvilMGControls.Attributes;
 using System;
 using System.ComponentModel;
 using System.IO;

@@ -1,5 +1,4 @@
 using AnvilMG.Sources;
-using AnvilMGControls.Attributes;
 using System;
 using System.ComponentModel;
 

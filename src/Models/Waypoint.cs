@@ -8,7 +8,7 @@ using AnvilMG.Sources;
 namespace AnvilMG.Models
 {
     /// <summary>
-    /// Group waypoint. Enum settings left at BLANK are left out of the output, and underscores in
+    /// Group waypoint. Enum settings left at UNCHANGED are left out of the output, and underscores in
     /// enum names become spaces, e.g. STAG_COLUMN is written "STAG COLUMN".
     /// </summary>
     class Waypoint : BaseMissionModel<Spawn>
@@ -85,22 +85,22 @@ namespace AnvilMG.Models
                 result += "\t\t\t\t\tsynchronizations[]={" + string.Join(",", _sync) + "};" + System.Environment.NewLine;
             }
 
-            if (this._combatROE != RulesOfEngagement.BLANK)
+            if (this._combatROE != RulesOfEngagement.UNCHANGED)
             {
                 result += "\t\t\t\t\tcombatMode=\"" + _combatROE.ToString().Replace('_', ' ') + "\";" + System.Environment.NewLine;   
             }
 
-            if (this._formation != AnvilMG.Sources.Formations.BLANK)
+            if (this._formation != AnvilMG.Sources.Formations.UNCHANGED)
             {
                 result += "\t\t\t\t\tformation=\"" + _formation.ToString().Replace('_', ' ') + "\";" + System.Environment.NewLine;
             }
 
-            if (this._speed != AnvilMG.Sources.MovementSpeeds.BLANK)
+            if (this._speed != AnvilMG.Sources.MovementSpeeds.UNCHANGED)
             {
                 result += "\t\t\t\t\tspeed=\"" + _speed.ToString().Replace('_', ' ') + "\";" + System.Environment.NewLine;
             }
 
-            if (this._combat != AnvilMG.Sources.CombatTypes.BLANK)
+            if (this._combat != AnvilMG.Sources.CombatTypes.UNCHANGED)
             {
                 result += "\t\t\t\t\tcombat=\"" + _combat.ToString().Replace('_', ' ') + "\";" + System.Environment.NewLine;
             }
