@@ -42,7 +42,9 @@ namespace AnvilMG.Generators
         {
             // place defensive waypoints for east
             // place attack waypoints for west - use search and destroy waypoint
-            foreach (var g in Groups)
+            // The first defensive waypoint adds the LOGIC group to Groups, so loop over a copy
+            // of the fighting groups.
+            foreach (var g in Groups.Where(o => o.Side != "LOGIC").ToList())
             {
                 if (g.Side == "WEST")
                 {

@@ -49,10 +49,8 @@ namespace AnvilMG.Models
             // the logic unit.
             if (this.Azimuth != -1)
             {
-                // The format string never applies, because Azimuth is turned into a string before
-                // String.Format sees it. The value is written as ToString gives it, not with six
-                // decimals.
-                data += String.Format("\t\t\t\t\tazimut={0:0.000000};", this.Azimuth.ToString()) + System.Environment.NewLine;
+                // Written with six decimals, e.g. 315.832750441429 gives 315.832750.
+                data += String.Format("\t\t\t\t\tazimut={0:0.000000};", this.Azimuth) + System.Environment.NewLine;
             }
             // "NON PLAYABLE" is the one Player value that writes no player line. Any other value,
             // the default "PLAY CDG" included, is written as it stands.
