@@ -59,7 +59,7 @@ namespace AnvilMG
 
         internal void WriteObjects()
         {
-            // Whole lists, built-in entries included, are written to the custom files.
+            // Whole lists are handed over; WriteToJson keeps only the custom entries.
             Map.WriteToJson("data/custom_maps.json", _maps);
             Spawn.WriteToJson("data/custom_spawns.json", _spawns);
             GroupTemplate.WriteToJson("data/custom_groups.json", _groups);

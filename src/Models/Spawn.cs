@@ -1,6 +1,7 @@
 using AnvilMG.Sources;
 using System;
 using System.ComponentModel;
+using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
 
 namespace AnvilMG.Models
 {
@@ -37,6 +38,7 @@ namespace AnvilMG.Models
         }
 
         [Category("General"), Description("The name of the map that this spawn point is related to, e.g. 'CHERNARUS'. Note that this MUST match the map name in the maps tab."), DisplayName("Map Name")]
+        [ItemsSource(typeof(MapItemSource))]
         public string MapName
         {
             get { return _mapName; }
