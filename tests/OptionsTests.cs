@@ -10,7 +10,7 @@ namespace MissionGenerator.Tests
         // A start of its own, with the program's config beside it (this exe's .config is
         // src/App.config): with three arguments it sets the options as MainWindow's handlers do
         // and saves; with none it writes them as WindowLoaded reads them.
-        public static void Main(string[] args)
+        internal static void Main(string[] args)
         {
             if (args.Length == 3)
             {
