@@ -29,8 +29,11 @@ namespace AnvilMG
 
         public void LogMessage(string message)
         {
-            tbLog.Dispatcher.BeginInvoke((Action) (() => tbLog.Text += String.Format("[{0}] {1}{2}", DateTime.Now.ToShortTimeString(), message, Environment.NewLine)));
-            tbLog.ScrollToEnd();
+            tbLog.Dispatcher.BeginInvoke((Action) (() =>
+            {
+                tbLog.Text += String.Format("[{0}] {1}{2}", DateTime.Now.ToShortTimeString(), message, Environment.NewLine);
+                tbLog.ScrollToEnd();
+            }));
         }
 
         private DataManager _dm;
@@ -200,9 +203,11 @@ namespace AnvilMG
                 return;
             }
 
-            var sw = new StreamWriter("data/scripts.json", false);
-            sw.Write(e.Result);
-            sw.Close();
+            using (var sw = new StreamWriter("data/scripts.json", false))
+            {
+                sw.Write(e.Result);
+                sw.Close();
+            }
 
             _dm.ReloadScripts();
         }

@@ -38,7 +38,7 @@ namespace MissionGenerator.Tests
                 // As the Data Manager's Add buttons make them, then filled in on the grids.
                 var map = new Map { CustomObject = true, MapName = "takistan", Addons = new List<string> { "takistan" } };
                 var spawn = new Spawn { CustomObject = true, MapName = "takistan", X = 10.5, Y = 2, Z = 30, SpawnType = SpawnType.Airfield };
-                var unit = new Unit { CustomObject = true, AnvilName = "My_Officer", ArmaName = "RU_Officer", Side = "EAST", Rank = "MAJOR", Skill = 0.9, Addons = new List<string> { "ca_characters_e" } };
+                var unit = new Unit { CustomObject = true, AnvilName = "My_Officer", ArmaName = "RU_Officer", Side = "EAST", Rank = "MAJOR", Skill = 0.9, X = 1.5, Addons = new List<string> { "ca_characters_e" } };
                 var group = new GroupTemplate { CustomObject = true, Name = "HQ", Description = "Officers", Position = "1,2,3" };
                 group.Units.Add(new UnitTemplate { AnvilName = "My_Officer", Init = "this allowFleeing 0;" });
                 _dm.Maps.Add(map);
@@ -50,19 +50,23 @@ namespace MissionGenerator.Tests
                 var units = _dm.Units;
                 var groups = _dm.Groups;
 
-                _dm.WriteObjects();
-                _dm.LoadObjects();
+                // Saved and read back under a culture with a decimal comma.
+                using (new CultureScope("de-DE"))
+                {
+                    _dm.WriteObjects();
+                    _dm.LoadObjects();
+                }
 
                 AssertCustomCameBack(maps, _dm.Maps, map);
                 AssertCustomCameBack(spawns, _dm.Spawns, spawn);
                 AssertCustomCameBack(units, _dm.Units, unit);
                 AssertCustomCameBack(groups, _dm.Groups, group);
 
-                // With its custom map gone, the maps file is left as it was rather than emptied.
-                var saved = File.ReadAllText("data/custom_maps.json");
+                // With its last custom map deleted, the map does not come back.
                 _dm.Maps.RemoveAll(m => m.CustomObject);
                 _dm.WriteObjects();
-                Assert.Equal(saved, File.ReadAllText("data/custom_maps.json"));
+                _dm.LoadObjects();
+                Assert.DoesNotContain(_dm.Maps, m => m.CustomObject);
             }
         }
 

@@ -16,9 +16,11 @@ namespace MissionGenerator.Tests
     /// </summary>
     public class MissionTests
     {
+        private readonly DataManager _dm = DataManager.Instance;
+
         public MissionTests()
         {
-            DataManager.Instance.LoadObjects();
+            _dm.LoadObjects();
         }
 
         internal static string Generate(MissionGeneratorType type, bool bluforWaypoints = true, string mapName = "chernarus")
@@ -161,6 +163,37 @@ namespace MissionGenerator.Tests
             Assert.Equal(new[] { "END1" }, Values(triggers[3], "type"));
             Assert.Equal(new[] { "(anvilCapture1 == 1) and (anvilCapture2 == 1) and (anvilCapture3 == 1);" }, Values(triggers[3], "expCond"));
             Assert.Equal(new[] { "Objective Alpha", "Objective Bravo", "Objective Charlie" }, Items(text, "Markers").SelectMany(m => Values(m, "text")));
+
+            // Alpha is the objective nearest the start; the shipped junction start is nearer the
+            // east urban point than the hilltop, so the order changes when that point is drawn.
+            for (int n = 0; n < 10; n++)
+            {
+                text = Generate(MissionGeneratorType.PatrolMission);
+                var start = Position(Units(GroupsOf(text, "WEST")[0])[0]);
+                var distances = Items(text, "Markers").Select(Position).Select(p => Math.Pow(p[0] - start[0], 2) + Math.Pow(p[2] - start[2], 2)).ToList();
+                Assert.Equal(distances.Min(), distances[0]);
+            }
+
+            // A hilltop without urban points near it is not tried again: a next attempt draws
+            // another hilltop.
+            _dm.Maps.Add(new Map { MapName = "utes" });
+            foreach (var s in new[] { new Spawn { X = 0, SpawnType = SpawnType.Hilltop }, new Spawn { X = 10000, SpawnType = SpawnType.Hilltop },
+                new Spawn { X = 10600, SpawnType = SpawnType.Urban }, new Spawn { X = 10000, Z = 600, SpawnType = SpawnType.Urban }, new Spawn { X = 11500, SpawnType = SpawnType.RoadJunction } })
+            {
+                s.MapName = "utes";
+                _dm.Spawns.Add(s);
+            }
+            try
+            {
+                for (int n = 0; n < 20; n++)
+                {
+                    Assert.Equal(3, Items(Generate(MissionGeneratorType.PatrolMission, true, "utes"), "Markers").Count);
+                }
+            }
+            finally
+            {
+                _dm.LoadObjects();
+            }
         }
 
         [Fact]
@@ -204,6 +237,14 @@ namespace MissionGenerator.Tests
 
             var addons = Regex.Match(text, "\taddOns\\[\\]=\r?\n\t\\{(.*?)\t\\};", RegexOptions.Singleline).Groups[1].Value;
             Assert.Equal(new[] { "chernarus", "ca_characters2", "ca_characters_e" }, Regex.Matches(addons, "\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+
+            // Under a culture with a decimal comma, numbers are still written with a point.
+            using (new CultureScope("de-DE"))
+            {
+                text = Generate(MissionGeneratorType.PatrolMission);
+            }
+            Assert.All(Regex.Matches(text, "position\\[\\]=(.*);").Cast<Match>(), m => Assert.Matches("^\\{-?[\\d.]+,-?[\\d.]+,-?[\\d.]+\\}$", m.Groups[1].Value));
+            Assert.DoesNotMatch("(Weather|skill|azimut)=[^;]*,", text);
         }
     }
 }

@@ -66,6 +66,9 @@ namespace MissionGenerator.Tests
             Assert.Contains("\tplayer=\"PLAY CDG\";", text);
             Assert.Contains("\trank=\"SERGEANT\";", text);
             Assert.Contains("\tazimut=12.500000;", text);
+
+            // A double quote in init text is doubled, as the mission file's strings need.
+            Assert.Contains("\tinit=\"hint \"\"Go\"\";\";", new Unit { Init = "hint \"Go\";" }.ToSQM());
         }
 
         [Fact]
@@ -79,6 +82,9 @@ namespace MissionGenerator.Tests
             Assert.DoesNotContain("combatMode=", text);
             Assert.DoesNotContain("speed=", text);
             Assert.DoesNotContain("combat=", text);
+
+            waypoint.OnActivate = "hint \"Go\";";
+            Assert.Contains("\texpActiv=\"hint \"\"Go\"\";\";", waypoint.ToSQM());
         }
 
         [Fact]
@@ -89,6 +95,17 @@ namespace MissionGenerator.Tests
             Assert.Equal(1.0, intel.ForecastWeather);
             intel.ForecastWeather = -0.3;
             Assert.Equal(0.0, intel.ForecastWeather);
+        }
+
+        [Fact]
+        public void PlacingAGroupAgainSetsHeightsFromTheNewSpawn()
+        {
+            var item = new Item();
+            item.Add(new Unit());
+            item.Add(new Unit());
+            item.SetSpawn(new Spawn { Y = 100 });
+            item.SetSpawn(new Spawn { Y = 100 });
+            Assert.Equal(new[] { 94.0, 97.0 }, item.Units.Select(u => u.Y));
         }
 
         [Fact]

@@ -193,9 +193,11 @@ namespace AnvilMG.Generators
             Directory.CreateDirectory(path);
 
             MessageLogger.Instance.LogMessage("Writing SQM file to disk");
-            var writer = new StreamWriter(path + "/mission.sqm", false);
-            writer.Write(MissionText);
-            writer.Close();
+            using (var writer = new StreamWriter(path + "/mission.sqm", false))
+            {
+                writer.Write(MissionText);
+                writer.Close();
+            }
 
             MessageLogger.Instance.LogMessage("Writing scripts - " + _scripts.Count.ToString() + " found");
             foreach (Script script in _scripts)

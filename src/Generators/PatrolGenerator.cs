@@ -7,8 +7,8 @@ using System.Linq;
 namespace AnvilMG.Generators
 {
     /// <summary>
-    /// Builds a three-objective patrol: a hilltop, then two urban points, each 300 to 1200 units
-    /// from the one before it.
+    /// Builds a three-objective patrol: a hilltop and two urban points, chained 300 to 1200 units
+    /// apart, visited from the one nearest the start.
     /// </summary>
     class PatrolGenerator : BaseGenerator
     {
@@ -146,10 +146,12 @@ namespace AnvilMG.Generators
             _wps.Add(DataManager.Instance.GetRandomSpawnNear(_missionDatum, 300.0, 1200.0, SpawnType.Urban));
             // Chained from the second point, so the third lies within 300 to 1200 units of it, not
             // of the datum.
-            _wps.Add(DataManager.Instance.GetRandomSpawnNear(_wps[1], 300.0, 1200.0, SpawnType.Urban));
+            _wps.Add(_wps[1] == null ? null : DataManager.Instance.GetRandomSpawnNear(_wps[1], 300.0, 1200.0, SpawnType.Urban));
 
             if (_wps[0] == null || _wps[1] == null || _wps[2] == null)
             {
+                // The next attempt starts from another hilltop.
+                _missionDatum = DataManager.Instance.GetRandomSpawn(this.MapName, SpawnType.Hilltop);
                 return false;
             }
 
@@ -164,7 +166,7 @@ namespace AnvilMG.Generators
                 _wpStart = DataManager.Instance.GetRandomSpawnNear(_missionDatum, 1000.0, 2000.0);
             }
 
-            _wps.OrderBy(o => o.DistanceFrom(_wpStart));
+            _wps = _wps.OrderBy(o => o.DistanceFrom(_wpStart)).ToList();
 
             // Puts the objective closer to the first point in second place, so the route visits
             // the nearer one first.

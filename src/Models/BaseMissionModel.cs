@@ -40,7 +40,7 @@ namespace AnvilMG.Models
 			{
 				objs = JsonConvert.DeserializeObject<List<T>>(sJson);
 			}
-			catch (JsonSerializationException e)
+			catch (JsonException e)
 			{
 				// On a bad file the error is shown and the empty list from above is returned.
 				MessageBox.Show("There was an error reading from JSON:\n\t" + e.Message);
@@ -58,7 +58,7 @@ namespace AnvilMG.Models
 			// Only user-created objects are saved; bundled ones are never written back.
 			IEnumerable<T> customObjs = objs.Where(o => o.CustomObject);
 
-			string sJson = "[]";
+			string sJson = null;
 			try
 			{
 				sJson = JsonConvert.SerializeObject(customObjs, Formatting.Indented);
@@ -68,14 +68,16 @@ namespace AnvilMG.Models
 				MessageBox.Show("There was an error writing to JSON:\n\t" + e.Message);
 			}
 
-			// When nothing is custom, or serializing failed, the file is left as it was instead of
-			// being emptied.
-			if (sJson == "[]")
+			// When serializing failed, the file is left as it was instead of being emptied; with
+			// nothing custom it is written as an empty list.
+			if (sJson == null)
 				return;
 
-			StreamWriter sw = new StreamWriter(filePath, false);
-			sw.Write(sJson);
-			sw.Close();
+			using (StreamWriter sw = new StreamWriter(filePath, false))
+			{
+				sw.Write(sJson);
+				sw.Close();
+			}
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace AnvilMG.Models
 {
@@ -25,10 +26,10 @@ namespace AnvilMG.Models
 		{
 			string sqm = ("	class Intel" + Environment.NewLine);
 			sqm += ("	{" + Environment.NewLine);
-			// ToString uses the current culture, so the decimal separator follows the machine's
-			// settings.
-			sqm += ("		startWeather=" + this.StartWeather.ToString() + ";" + Environment.NewLine);
-			sqm += ("		forecastWeather=" + this.ForecastWeather.ToString() + ";" + Environment.NewLine);
+			// ToString uses the invariant culture, so the decimal separator is a point whatever the
+			// machine's settings.
+			sqm += ("		startWeather=" + this.StartWeather.ToString(CultureInfo.InvariantCulture) + ";" + Environment.NewLine);
+			sqm += ("		forecastWeather=" + this.ForecastWeather.ToString(CultureInfo.InvariantCulture) + ";" + Environment.NewLine);
 			sqm += ("		year=" + this.MissionYear + ";" + Environment.NewLine);
 			sqm += ("		month=" + this.MissionMonth + ";" + Environment.NewLine);
 			sqm += ("		day=" + this.MissionDay + ";" + Environment.NewLine);

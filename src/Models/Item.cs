@@ -62,7 +62,7 @@ namespace AnvilMG.Models
             foreach (var u in this._units)
             {
                 u.X = spawn.X + xOffset;
-                u.Y = u.Y + spawn.Y + zOffset;
+                u.Y = spawn.Y + zOffset;
                 u.Z = spawn.Z;
                 zOffset += 3;
                 xOffset -= 3;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using AnvilMG.Models;
 
@@ -48,7 +49,7 @@ namespace AnvilMG.Models
             // among markers.
             string result = "\t\tclass Item" + _markerNumber.ToString() + System.Environment.NewLine;
             result += "\t\t{" + System.Environment.NewLine;
-            result += "\t\t\tposition[]={" + _x.ToString() + "," + _y.ToString() + "," + _z.ToString() + "};" + System.Environment.NewLine;
+            result += "\t\t\tposition[]={" + _x.ToString(CultureInfo.InvariantCulture) + "," + _y.ToString(CultureInfo.InvariantCulture) + "," + _z.ToString(CultureInfo.InvariantCulture) + "};" + System.Environment.NewLine;
             result += "\t\t\tname=\"anvilMarkerObj" + _markerNumber.ToString() + "\";" + System.Environment.NewLine;
             // Text is quoted without escaping.
             result += "\t\t\ttext=\"" + _text + "\";" + System.Environment.NewLine;

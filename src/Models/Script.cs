@@ -65,9 +65,11 @@ namespace AnvilMG.Models
             if (e.Error == null)
             {
                 // Overwrites any existing local copy.
-                StreamWriter fid = new StreamWriter("scripts/" + ScriptFileName(), false);
-                fid.Write(e.Result);
-                fid.Close();
+                using (StreamWriter fid = new StreamWriter("scripts/" + ScriptFileName(), false))
+                {
+                    fid.Write(e.Result);
+                    fid.Close();
+                }
 
                 // The local revision is taken from the feed's revision, not read back from the
                 // file just written.
@@ -85,12 +87,14 @@ namespace AnvilMG.Models
 
         private void SetLocalRevision()
         {
-            StreamReader fid = new StreamReader("scripts/" + ScriptFileName());
-            string line = fid.ReadLine();
-            // Expects a first line such as "rev:3", giving 3. A file without a colon or with a
-            // non-numeric value throws here.
-            _localRevision = int.Parse(line.Split(':')[1]);
-            fid.Close();
+            using (StreamReader fid = new StreamReader("scripts/" + ScriptFileName()))
+            {
+                string line = fid.ReadLine();
+                // Expects a first line such as "rev:3", giving 3. A file without a colon or with a
+                // non-numeric value throws here, and the file is closed.
+                _localRevision = int.Parse(line.Split(':')[1]);
+                fid.Close();
+            }
         }
 
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using AnvilMG.Models;
@@ -90,9 +91,9 @@ namespace AnvilMG.Models
             string result = "\t\tclass Item" + _sequenceNumber.ToString() + Environment.NewLine;
             result += "\t\t{" + Environment.NewLine;
 
-            // Numbers use the current culture's ToString, so a comma decimal separator would
-            // change the output.
-            result += "\t\t\tposition[]={" + _x.ToString() + "," + _y.ToString() + "," + _z.ToString() + "};" +
+            // Numbers use the invariant culture, so a comma decimal separator doesn't change the
+            // output.
+            result += "\t\t\tposition[]={" + _x.ToString(CultureInfo.InvariantCulture) + "," + _y.ToString(CultureInfo.InvariantCulture) + "," + _z.ToString(CultureInfo.InvariantCulture) + "};" +
                       Environment.NewLine;
 
             result += "\t\t\ta=" + _a + ";" + Environment.NewLine;

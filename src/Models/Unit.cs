@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 using System.ComponentModel;
 using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
@@ -39,9 +40,9 @@ namespace AnvilMG.Models
         {
             String data = "\t\t\t\tclass Item" + ItemNumber + System.Environment.NewLine;
             data += "\t\t\t\t{" + System.Environment.NewLine;
-            // Numbers use the current culture's ToString, so under a culture with a comma decimal
-            // separator the coordinates would break this comma-separated list.
-            data += "\t\t\t\t\tposition[]={" + this.X.ToString() + "," + this.Y.ToString() + "," + this.Z.ToString() + "};" + System.Environment.NewLine;
+            // Numbers are written with the invariant culture, so a decimal comma never breaks this
+            // comma-separated list.
+            data += "\t\t\t\t\tposition[]={" + this.X.ToString(CultureInfo.InvariantCulture) + "," + this.Y.ToString(CultureInfo.InvariantCulture) + "," + this.Z.ToString(CultureInfo.InvariantCulture) + "};" + System.Environment.NewLine;
             data += "\t\t\t\t\tid=" + this.Id + ";" + System.Environment.NewLine;
             data += "\t\t\t\t\tside=\"" + this.Side + "\";" + System.Environment.NewLine;
             data += "\t\t\t\t\tvehicle=\"" + this._armaName + "\";" + System.Environment.NewLine;
@@ -50,7 +51,7 @@ namespace AnvilMG.Models
             if (this.Azimuth != -1)
             {
                 // Written with six decimals, e.g. 315.832750441429 gives 315.832750.
-                data += String.Format("\t\t\t\t\tazimut={0:0.000000};", this.Azimuth) + System.Environment.NewLine;
+                data += String.Format(CultureInfo.InvariantCulture, "\t\t\t\t\tazimut={0:0.000000};", this.Azimuth) + System.Environment.NewLine;
             }
             // "NON PLAYABLE" is the one Player value that writes no player line. Any other value,
             // the default "PLAY CDG" included, is written as it stands.
@@ -67,12 +68,11 @@ namespace AnvilMG.Models
             {
                 data += "\t\t\t\t\trank=\"" + this.Rank + "\";" + System.Environment.NewLine;
             }
-            data += "\t\t\t\t\tskill=" + this._skill.ToString() + ";" + System.Environment.NewLine;
-            // Init text is placed inside quotes without escaping, so a double quote in it ends the
-            // string early.
+            data += "\t\t\t\t\tskill=" + this._skill.ToString(CultureInfo.InvariantCulture) + ";" + System.Environment.NewLine;
+            // A double quote in the init text is doubled, so it stays inside the quoted string.
             if (Init != "" && Init != null)
             {
-                data += "\t\t\t\t\tinit=\"" + this.Init + "\";" + System.Environment.NewLine;
+                data += "\t\t\t\t\tinit=\"" + this.Init.Replace("\"", "\"\"") + "\";" + System.Environment.NewLine;
             }
 
             // A null UnitName writes no text line; an empty string still writes text="".
@@ -293,13 +293,13 @@ namespace AnvilMG.Models
         /// </summary>
         internal int ItemNumber { get; set; }
         /// <summary>
-        /// Written and read as "x,y,z". Parsing depends on the current culture, and any count other
-        /// than three parts throws ArgumentException, for example "1,2" or "1,2,3,4".
+        /// Written and read as "x,y,z" in the invariant culture, and any count other than three
+        /// parts throws ArgumentException, for example "1,2" or "1,2,3,4".
         /// </summary>
         public String Position {
             get
             {
-                return this.X.ToString() + "," + this.Y.ToString() + "," + this.Z.ToString();
+                return this.X.ToString(CultureInfo.InvariantCulture) + "," + this.Y.ToString(CultureInfo.InvariantCulture) + "," + this.Z.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
@@ -308,9 +308,9 @@ namespace AnvilMG.Models
                 {
                     throw new ArgumentException("Parsing a unit position - did not receive three co-ordinates! Value received was: " + value.ToString());
                 }
-                this.X = Double.Parse(parts[0]);
-                this.Y = Double.Parse(parts[1]);
-                this.Z = Double.Parse(parts[2]);
+                this.X = Double.Parse(parts[0], CultureInfo.InvariantCulture);
+                this.Y = Double.Parse(parts[1], CultureInfo.InvariantCulture);
+                this.Z = Double.Parse(parts[2], CultureInfo.InvariantCulture);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using AnvilMG.Models;
@@ -70,12 +71,12 @@ namespace AnvilMG.Models
             string result = "\t\t\t\tclass Item" + _unitNumber.ToString() + System.Environment.NewLine;
 
             result += "\t\t\t\t{" + System.Environment.NewLine;
-            result += "\t\t\t\t\tposition[]={" + _x.ToString() + "," + _y.ToString() + "," + _z.ToString() + "};" + System.Environment.NewLine;
+            result += "\t\t\t\t\tposition[]={" + _x.ToString(CultureInfo.InvariantCulture) + "," + _y.ToString(CultureInfo.InvariantCulture) + "," + _z.ToString(CultureInfo.InvariantCulture) + "};" + System.Environment.NewLine;
 
             // expActiv is written only when OnActivate has text; null and empty both skip it.
             if (this._onActivate != null && this._onActivate.Length > 0)
             {
-                result += "\t\t\t\t\texpActiv=\"" + _onActivate + "\";" + System.Environment.NewLine;    
+                result += "\t\t\t\t\texpActiv=\"" + _onActivate.Replace("\"", "\"\"") + "\";" + System.Environment.NewLine;    
             }
 
             result += "\t\t\t\t\ttype=\"" + _type + "\";" + System.Environment.NewLine;
