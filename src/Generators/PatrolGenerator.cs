@@ -85,17 +85,17 @@ namespace AnvilMG.Generators
             {
                 foreach (var w in _westGroups)
                 {
-                    var temp = Waypoint.GenerateSearchAndDestroy(_wps[0]);
+                    var waypoint = Waypoint.GenerateSearchAndDestroy(_wps[0]);
                     // Indices 0 to 2 pair each blufor waypoint with the capture trigger of the
                     // same objective.
-                    temp.Synchonised.Add(0);
-                    w.Waypoints.Add(temp);
-                    temp = Waypoint.GenerateSearchAndDestroy(_wps[1]);
-                    temp.Synchonised.Add(1);
-                    w.Waypoints.Add(temp);
-                    temp = Waypoint.GenerateSearchAndDestroy(_wps[2]);
-                    temp.Synchonised.Add(2);
-                    w.Waypoints.Add(temp);
+                    waypoint.Synchronised.Add(0);
+                    w.Waypoints.Add(waypoint);
+                    waypoint = Waypoint.GenerateSearchAndDestroy(_wps[1]);
+                    waypoint.Synchronised.Add(1);
+                    w.Waypoints.Add(waypoint);
+                    waypoint = Waypoint.GenerateSearchAndDestroy(_wps[2]);
+                    waypoint.Synchronised.Add(2);
+                    w.Waypoints.Add(waypoint);
                 }
             }
 
@@ -103,28 +103,28 @@ namespace AnvilMG.Generators
             _mission.Markers.Add(Marker.GenerateObjective(_wps[1], "Objective Bravo"));
             _mission.Markers.Add(Marker.GenerateObjective(_wps[2], "Objective Charlie"));
 
-            var temp1 = Trigger.GenerateCapturePoint(_wps[0], 100, false);
-            temp1.OnActivation += "anvilCapture1 = 1; [west, 'HQ'] sideChat 'Objective Alpha cleared, move to Bravo';";
-            temp1.Synchonised.Add(0);
+            var captureAlpha = Trigger.GenerateCapturePoint(_wps[0], 100, false);
+            captureAlpha.OnActivation += "anvilCapture1 = 1; [west, 'HQ'] sideChat 'Objective Alpha cleared, move to Bravo';";
+            captureAlpha.Synchronised.Add(0);
 
-            var temp2 = Trigger.GenerateCapturePoint(_wps[1], 100, false);
-            temp2.OnActivation += "anvilCapture2 = 1; [west, 'HQ'] sideChat 'Objective Bravo cleared, move to Charlie';";
-            temp2.Synchonised.Add(1);
+            var captureBravo = Trigger.GenerateCapturePoint(_wps[1], 100, false);
+            captureBravo.OnActivation += "anvilCapture2 = 1; [west, 'HQ'] sideChat 'Objective Bravo cleared, move to Charlie';";
+            captureBravo.Synchronised.Add(1);
 
-            var temp3 = Trigger.GenerateCapturePoint(_wps[2], 100, false);
-            temp3.OnActivation += "anvilCapture3 = 1; [west, 'HQ'] sideChat 'Objective Charlie cleared, RTB';";
-            temp3.Synchonised.Add(2);
+            var captureCharlie = Trigger.GenerateCapturePoint(_wps[2], 100, false);
+            captureCharlie.OnActivation += "anvilCapture3 = 1; [west, 'HQ'] sideChat 'Objective Charlie cleared, RTB';";
+            captureCharlie.Synchronised.Add(2);
             
-            _mission.Triggers.Add(temp1);
-            _mission.Triggers.Add(temp2);
-            _mission.Triggers.Add(temp3);
+            _mission.Triggers.Add(captureAlpha);
+            _mission.Triggers.Add(captureBravo);
+            _mission.Triggers.Add(captureCharlie);
 
             // Ends the mission once all three capture flags are set by the objective triggers.
-            var temp4 = Trigger.GenerateBaseTrigger(_missionDatum, 0);
-            temp4.ActivationBy = "ANY";
-            temp4.Type = "END1";
-            temp4.Condition = "(anvilCapture1 == 1) and (anvilCapture2 == 1) and (anvilCapture3 == 1);";
-            _mission.Triggers.Add(temp4);
+            var endTrigger = Trigger.GenerateBaseTrigger(_missionDatum, 0);
+            endTrigger.ActivationBy = "ANY";
+            endTrigger.Type = "END1";
+            endTrigger.Condition = "(anvilCapture1 == 1) and (anvilCapture2 == 1) and (anvilCapture3 == 1);";
+            _mission.Triggers.Add(endTrigger);
             
         }
 

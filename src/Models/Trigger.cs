@@ -264,7 +264,7 @@ namespace AnvilMG.Models
                 _onActivation = value;
             }
         }
-        internal List<int> Synchonised
+        internal List<int> Synchronised
         {
             get
             {

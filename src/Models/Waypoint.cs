@@ -24,7 +24,7 @@ namespace AnvilMG.Models
         private MovementSpeeds _speed;
         private CombatTypes _combat;
 
-        private int _unitNumber;
+        private int _waypointNumber;
         private List<int> _sync = new List<int>();
 
         private string _onActivate;
@@ -68,7 +68,7 @@ namespace AnvilMG.Models
         /// </summary>
         internal override string ToSQM()
         {
-            string result = "\t\t\t\tclass Item" + _unitNumber.ToString() + System.Environment.NewLine;
+            string result = "\t\t\t\tclass Item" + _waypointNumber.ToString() + System.Environment.NewLine;
 
             result += "\t\t\t\t{" + System.Environment.NewLine;
             result += "\t\t\t\t\tposition[]={" + _x.ToString(CultureInfo.InvariantCulture) + "," + _y.ToString(CultureInfo.InvariantCulture) + "," + _z.ToString(CultureInfo.InvariantCulture) + "};" + System.Environment.NewLine;
@@ -172,15 +172,15 @@ namespace AnvilMG.Models
         {
             get
             {
-                return _unitNumber;
+                return _waypointNumber;
             }
             set
             {
-                _unitNumber = value;
+                _waypointNumber = value;
             }
         }
 
-        internal List<int> Synchonised
+        internal List<int> Synchronised
         {
             get
             {
