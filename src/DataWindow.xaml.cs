@@ -110,7 +110,7 @@ namespace AnvilMG
             var script = (Script)dgScripts.SelectedItem;
 
             var scriptList = new List<Script> { script };
-            var dlDialog = new DownloadDialog(scriptList.AsEnumerable());
+            var dlDialog = new DownloadDialog(scriptList);
             dlDialog.ShowDialog();
         }
     }

@@ -170,11 +170,9 @@ namespace AnvilMG
             foreach (var a in map.Addons)
                 _generator.RequireAddon(a);
 
-            var blueGroups = _wizNM.BlueGroups;
-            var redGroups = _wizNM.RedGroups;
-            foreach (var g in blueGroups)
+            foreach (var g in _wizNM.BlueGroups)
                 _generator.BuildGroup(g, "WEST");
-            foreach (var g in redGroups)
+            foreach (var g in _wizNM.RedGroups)
                 _generator.BuildGroup(g, "EAST");
             _generator.GenerateBluforWaypoints = _wizNM.GenerateBluforWaypoints;
 

@@ -173,10 +173,9 @@ namespace AnvilMG
 		{ 
 			get 
 			{
-				int? val = iudStartWeather.Value;
 				// Gives 0 to 1 from the percent control, e.g. 45 gives 0.45; .Value throws when
 				// the control is empty.
-				return (val / 100d).Value;
+				return (iudStartWeather.Value / 100d).Value;
 			}
 		}//end prop StartWeather
 
@@ -184,8 +183,7 @@ namespace AnvilMG
 		{
 			get
 			{
-				int? val = iudEndWeather.Value;
-				return (val / 100d).Value;
+				return (iudEndWeather.Value / 100d).Value;
 			}
 		}//end prop ForecastWeather
 

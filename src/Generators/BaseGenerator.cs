@@ -13,7 +13,7 @@ namespace AnvilMG.Generators
     /// </summary>
     class BaseGenerator
     {
-        protected AnvilMG.Models.Spawn _missionDatum;
+        protected Spawn _missionDatum;
 
         protected Mission _mission = new Mission();
         protected List<Script> _scripts = new List<Script>();
@@ -167,7 +167,7 @@ namespace AnvilMG.Generators
         {
             // The datum is picked before placement, triggers and waypoints, which all use it as
             // their centre.
-            _missionDatum = DataManager.Instance.GetRandomSpawn(MapName, AnvilMG.Sources.SpawnType.Any);
+            _missionDatum = DataManager.Instance.GetRandomSpawn(MapName, SpawnType.Any);
 
             PlaceUnits();
 

@@ -52,7 +52,7 @@ namespace AnvilMG.Models
             get
             {
                 // Joins unit names with ", ", e.g. "Rifleman, Medic"; an empty group gives "".
-                return string.Join(", ", _items.Select(o => o.AnvilName).ToArray());
+                return string.Join(", ", _items.Select(o => o.AnvilName));
             }
             set
             {

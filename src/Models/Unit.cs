@@ -306,7 +306,7 @@ namespace AnvilMG.Models
                 string[] parts = value.Split(new char[] { ',' });
                 if (parts.Length != 3)
                 {
-                    throw new ArgumentException("Parsing a unit position - did not receive three co-ordinates! Value received was: " + value.ToString());
+                    throw new ArgumentException("Parsing a unit position - did not receive three co-ordinates! Value received was: " + value);
                 }
                 this.X = Double.Parse(parts[0], CultureInfo.InvariantCulture);
                 this.Y = Double.Parse(parts[1], CultureInfo.InvariantCulture);

@@ -91,17 +91,17 @@ namespace AnvilMG.Models
                 result += "\t\t\t\t\tcombatMode=\"" + _combatROE.ToString().Replace('_', ' ') + "\";" + System.Environment.NewLine;   
             }
 
-            if (this._formation != AnvilMG.Sources.Formations.UNCHANGED)
+            if (this._formation != Formations.UNCHANGED)
             {
                 result += "\t\t\t\t\tformation=\"" + _formation.ToString().Replace('_', ' ') + "\";" + System.Environment.NewLine;
             }
 
-            if (this._speed != AnvilMG.Sources.MovementSpeeds.UNCHANGED)
+            if (this._speed != MovementSpeeds.UNCHANGED)
             {
                 result += "\t\t\t\t\tspeed=\"" + _speed.ToString().Replace('_', ' ') + "\";" + System.Environment.NewLine;
             }
 
-            if (this._combat != AnvilMG.Sources.CombatTypes.UNCHANGED)
+            if (this._combat != CombatTypes.UNCHANGED)
             {
                 result += "\t\t\t\t\tcombat=\"" + _combat.ToString().Replace('_', ' ') + "\";" + System.Environment.NewLine;
             }
