@@ -210,7 +210,7 @@ namespace AnvilMG
 					blueGroups.Add(blueGroup.ToString());
 				return blueGroups;
 			}
-		}//end prop BlugorGroups
+		}//end prop BlueGroups
 
 		internal List<string> RedGroups
 		{
